@@ -107,13 +107,13 @@ namespace SplInter
             Utilities.Log("Creating MyDesktop", 3);
             App.Instance.MyDesktop = new Desktop();
 
-            Utilities.ShoveToBackground(App.Instance.MyDesktop);
-
             Utilities.ShoveToBackground(App.Instance.SplDelimiter);
             App.Instance.SplDelimiter.DisallowZorderChange();
 
             Utilities.ShoveToBackground(App.Instance.TrgDelimiter);
             App.Instance.TrgDelimiter.DisallowZorderChange();
+
+            Utilities.ShoveToBackground(App.Instance.MyDesktop);
 
             Utilities.Log("Show MyDesktop", 3);
             App.Instance.MyDesktop.Show();
