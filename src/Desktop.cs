@@ -619,6 +619,7 @@ namespace SplInter
                 body.Dispose();
                 body = null;
             }
+            pagesToolStripMenuItem.DropDownItems.Clear();
             CfgPath = "";
         }
 

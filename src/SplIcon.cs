@@ -150,7 +150,14 @@ namespace SplInter
             info.AddValue("popup_present", m_spliconPresent);
         // save information about popup if present
             if (m_spliconPresent) {
-                info.AddValue("popup_index", m_nSpliconIndex);
+                if (4 > App.Instance.ConfigVersion) {
+                    info.AddValue("popup_active_flags", new List<bool>(new bool[] { true }));
+                    info.AddValue("popup_indexes", new List<int>(new int[] { m_nSpliconIndex }));
+                } else
+                    info.AddValue("popup_index", m_nSpliconIndex);
+            }
+            if (4 > App.Instance.ConfigVersion) {
+                info.AddValue("expansion", false);
             }
         // save information about transparency
             if (3 <= App.Instance.ConfigVersion) {

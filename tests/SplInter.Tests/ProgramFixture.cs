@@ -76,14 +76,23 @@ namespace SplInter.Tests
             get { return App.Instance.MyDesktop; }
         }
 
+        /// <summary>
+        /// Runs the function on the UI thread; a message box that blocks it for 20 s is closed
+        /// and reported.
+        /// </summary>
         public T Ui<T>(Func<T> f)
         {
-            return (T)Starter.Invoke(f);
+            if (!Starter.InvokeRequired)
+                return f();
+            IAsyncResult r = Starter.BeginInvoke(f);
+            if (!r.AsyncWaitHandle.WaitOne(20000))
+                throw new TimeoutException("The UI thread is blocked: " + CloseMessageBox());
+            return (T)Starter.EndInvoke(r);
         }
 
         public void Ui(Action a)
         {
-            Starter.Invoke(a);
+            Ui(() => { a(); return true; });
         }
 
         /// <summary>
