@@ -167,6 +167,29 @@ namespace SplInter.Tests
             });
         }
 
+        public static Form WindowOf(object triggerOrPopup)
+        {
+            return (Form)GetField(triggerOrPopup, "m_myForm");
+        }
+
+        /// <summary>
+        /// An executable shell script in the test folder that writes the folder it was started
+        /// in to the file name.ran beside it.
+        /// </summary>
+        public string Shortcut(string name)
+        {
+            string path = Path.Combine(Folder, name);
+            File.WriteAllText(path, "#!/bin/sh\npwd > \"$0.ran\"\n");
+            RunTool("chmod", "+x " + path);
+            return path;
+        }
+
+        public static void Xdotool(string args)
+        {
+            RunTool("xdotool", args);
+            Thread.Sleep(100);
+        }
+
         public static object Call(object target, string method, params object[] args)
         {
             return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
