@@ -41,12 +41,9 @@ namespace SplInter
                 m_channel = server;
                 m_isFirstInstance = true;
             }
-            catch (RemotingException)
+            catch (Exception)
             {
-                m_isFirstInstance = false;
-            }
-            catch (System.Net.Sockets.SocketException)
-            {
+                // another process holds the channel's name
                 m_isFirstInstance = false;
             }
 
@@ -62,7 +59,7 @@ namespace SplInter
                 }
                 else
                 {
-                    IpcClientChannel client = new IpcClientChannel(portName + "_client", null);
+                    IpcClientChannel client = new IpcClientChannel();
                     ChannelServices.RegisterChannel(client, false);
                     m_channel = client;
                     SingleInstanceProxy proxy = (SingleInstanceProxy)Activator.GetObject(
