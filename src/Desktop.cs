@@ -798,6 +798,8 @@ namespace SplInter
             if (disposing && (components != null))
             {
                 components.Dispose();
+                // mono's NotifyIcon does not join the container it is given
+                MyNotifyIcon.Dispose();
             }
             base.Dispose(disposing);
         }

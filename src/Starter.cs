@@ -194,15 +194,18 @@ namespace SplInter
             {
                 if (args[0] == "exit")
                 {
-                    try
+                    this.BeginInvoke(new MethodInvoker(delegate()
                     {
-                        ScriptCommands.Clear();
-                        m_desktop.Close();
-                        Application.Exit();
-                    }
-                    catch
-                    {
-                    }
+                        try
+                        {
+                            ScriptCommands.Clear();
+                            m_desktop.Close();
+                            Application.Exit();
+                        }
+                        catch
+                        {
+                        }
+                    }));
                 }
                 if (args[0] == "killall")
                 {
