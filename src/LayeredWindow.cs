@@ -34,6 +34,13 @@ namespace SplInter
             }
         }
 
+        /// <summary>
+        /// The window shows what UpdateLayeredWindow gave it and paints nothing itself.
+        /// </summary>
+        protected override void OnPaintBackground(PaintEventArgs e)
+        {
+        }
+
         public void AllowZorderChange()
         {
             m_allowZorderChange = true;

@@ -57,7 +57,8 @@ namespace SplInter.Tests
                     throw new TimeoutException("The program did not start.");
                 Thread.Sleep(50);
             }
-            Assert.True(WaitFor(() => Desktop.Visible));
+            // mono runs invokes while it maps a window, so wait for the end of Desktop's Load
+            Assert.True(WaitFor(() => Desktop.Visible && Desktop.ConfBody != null), "the last configuration did not open");
             Ui(() =>
             {
                 foreach (IconPage pg in Desktop.Pages)
@@ -128,8 +129,8 @@ namespace SplInter.Tests
                 foreach (FieldInfo fi in box.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
                     if (fi.FieldType == typeof(string))
                         text += fi.GetValue(box) + "\n";
+                // a modal form closes when given its result
                 box.DialogResult = answer;
-                box.Close();
                 return text;
             });
         }

@@ -79,10 +79,9 @@ namespace SplInter.Tests
             m_program.Post(() => ProgramFixture.Call(dlg, "btnOK_Click", null, EventArgs.Empty));
 
             Assert.Contains(Resources.STR_SPLICON_WILL_BE_KILLED, m_program.CloseMessageBox());
+            Assert.True(m_program.WaitFor(() => !pp.Visible && !ProgramFixture.WindowOf(pp).Visible && !dlg.Visible));
             m_program.Ui(() =>
             {
-                Assert.False(pp.Visible);
-                Assert.False(ProgramFixture.WindowOf(pp).Visible);
                 Assert.Equal(new Point(110, 110), pp.GetPosition(0).Center);
                 Assert.Equal(new Point(300, 200), pp.GetPosition(1).Center);
                 Assert.Equal(new Size(60, 40), pp.GetPosition(1).ImageSize);
