@@ -70,6 +70,24 @@ namespace SplInter.Tests
         }
 
         [Fact]
+        public void DeleteRemovesTheTriggerWithItsWindowAndSplicon()
+        {
+            Popup pp = m_program.Ui(() => ConfigurationTests.GivePopup(m_b));
+            Form window = m_program.Ui(() => ProgramFixture.WindowOf(m_b));
+            Form spliconWindow = m_program.Ui(() => ProgramFixture.WindowOf(pp));
+
+            m_program.Ui(() => m_program.Desktop.DeleteIcon(m_b));
+
+            m_program.Ui(() =>
+            {
+                Assert.Equal(new[] { m_a }, m_program.Desktop.currentPage.Triggers);
+                Assert.Empty(m_program.Desktop.currentPage.Popups);
+                Assert.True(window.IsDisposed);
+                Assert.True(spliconWindow.IsDisposed);
+            });
+        }
+
+        [Fact]
         public void AnAnimatedTriggerStepsThroughItsFramesAndFadesToTheLevelAsked()
         {
             HashSet<Bitmap> seen = new HashSet<Bitmap>();
