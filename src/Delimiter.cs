@@ -14,10 +14,5 @@ namespace SplInter
             Bounds = new Rectangle(-10, -10, 1, 1);
             Opacity = 0;
         }
-
-        protected override bool ShowWithoutActivation
-        {
-            get { return true; }
-        }
     }
 }

@@ -34,6 +34,11 @@ namespace SplInter
             }
         }
 
+        protected override bool ShowWithoutActivation
+        {
+            get { return true; }
+        }
+
         /// <summary>
         /// The window shows what UpdateLayeredWindow gave it and paints nothing itself.
         /// </summary>

@@ -32,10 +32,6 @@ namespace SplInter
             });
         }
 
-        protected override bool ShowWithoutActivation
-        {
-            get { return true; }
-        }
 
         protected override void Dispose(bool disposing)
         {

@@ -64,10 +64,6 @@ namespace SplInter
             get { return IsHandleCreated; }
         }
 
-        protected override bool ShowWithoutActivation
-        {
-            get { return true; }
-        }
 
         protected override void Dispose(bool disposing)
         {

@@ -201,6 +201,11 @@ namespace SplInter.Tests
             return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
+        public static T Field<T>(object target, string field)
+        {
+            return (T)GetField(target, field);
+        }
+
         public static void SetField(object target, string field, object value)
         {
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);

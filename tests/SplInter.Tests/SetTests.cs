@@ -32,11 +32,6 @@ namespace SplInter.Tests
             });
         }
 
-        private static T Control<T>(Form dialog, string name)
-        {
-            return (T)ProgramFixture.GetField(dialog, name);
-        }
-
         private void Click(Form dialog, string handler)
         {
             ProgramFixture.Call(dialog, handler, null, EventArgs.Empty);
@@ -50,7 +45,7 @@ namespace SplInter.Tests
             {
                 dlg.Show();
                 Click(dlg, "btnNew_Click");
-                ListBox popups = Control<ListBox>(dlg, "lstPopups");
+                ListBox popups = ProgramFixture.Field<ListBox>(dlg, "lstPopups");
                 Assert.Equal(3, popups.Items.Count);
                 popups.SelectedIndex = 0;
                 Click(dlg, "btnAdd_Click");
@@ -66,12 +61,12 @@ namespace SplInter.Tests
                 Group3D set = m_program.Desktop.Groups[0];
                 Assert.Equal("Set 1", set.Name);
                 Assert.Equal(new[] { m_one.Splicon, m_two.Splicon }, set.Popups);
-                Assert.Equal(2, Control<ListBox>(dlg, "lstMembers").Items.Count);
+                Assert.Equal(2, ProgramFixture.Field<ListBox>(dlg, "lstMembers").Items.Count);
 
-                Control<TextBox>(dlg, "txtName").Text = "Mine";
+                ProgramFixture.Field<TextBox>(dlg, "txtName").Text = "Mine";
                 Click(dlg, "btnRename_Click");
                 Assert.Equal("Mine", set.Name);
-                Assert.Equal("Mine", Control<ListBox>(dlg, "lstSets").Items[0]);
+                Assert.Equal("Mine", ProgramFixture.Field<ListBox>(dlg, "lstSets").Items[0]);
 
                 Click(dlg, "btnDelete_Click");
                 Assert.Empty(m_program.Desktop.Groups);

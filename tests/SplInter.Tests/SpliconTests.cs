@@ -22,11 +22,6 @@ namespace SplInter.Tests
             m_trigger = m_program.AddTrigger();
         }
 
-        private static T Control<T>(Form dialog, string name)
-        {
-            return (T)ProgramFixture.GetField(dialog, name);
-        }
-
         [Fact]
         public void TheSpliconDialogGivesTheTriggerASpliconThatAClickAnimatesOpenAndClosed()
         {
@@ -34,9 +29,9 @@ namespace SplInter.Tests
             {
                 SpliconConfiguration dlg = new SpliconConfiguration(m_trigger);
                 dlg.Show();
-                Control<CheckBox>(dlg, "chboxEnabled").Checked = true;
-                Control<NumericUpDown>(dlg, "nmFrames").Value = 10;
-                Control<NumericUpDown>(dlg, "nmFrequency").Value = 20;
+                ProgramFixture.Field<CheckBox>(dlg, "chboxEnabled").Checked = true;
+                ProgramFixture.Field<NumericUpDown>(dlg, "nmFrames").Value = 10;
+                ProgramFixture.Field<NumericUpDown>(dlg, "nmFrequency").Value = 20;
                 ProgramFixture.Call(dlg, "btnOK_Click", null, EventArgs.Empty);
                 return m_trigger.Splicon;
             });
