@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
@@ -111,6 +112,12 @@ namespace SplInter
                         }
 
                         Starter form = (Starter)tracker.Enforcer;
+                        // mono shows the 0x0 borderless form as 113x65532 and has no colour key: place it off the screen
+                        if (Type.GetType("Mono.Runtime") != null)
+                        {
+                            form.StartPosition = FormStartPosition.Manual;
+                            form.Location = new Point(-32000, -32000);
+                        }
                         if (Array.IndexOf(args, "/as") >= 0)
                         {
                             form.WindowState = FormWindowState.Minimized;

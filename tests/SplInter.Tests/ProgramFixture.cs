@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using SplInter.Properties;
@@ -213,9 +214,10 @@ namespace SplInter.Tests
 
         /// <summary>
         /// The program's top-level X windows from the top of the stack down, each given by the
-        /// handle of the form inside it (xwininfo lists the root's children top first).
+        /// handle of the form inside it (xwininfo lists the root's children top first); with
+        /// shownOnly, only those that are mapped and lie over the screen.
         /// </summary>
-        public static List<IntPtr> StackOrder()
+        public static List<IntPtr> StackOrder(bool shownOnly = false)
         {
             List<IntPtr> order = new List<IntPtr>();
             string output = RunTool("xwininfo", "-root -tree");
@@ -225,6 +227,14 @@ namespace SplInter.Tests
                 if (lines[i].StartsWith("     0x") && lines[i + 1].Trim().StartsWith("1 child"))
                 {
                     string inner = lines[i + 2].Trim().Split(' ')[0];
+                    if (shownOnly)
+                    {
+                        Match g = Regex.Match(lines[i], @"(\d+)x(\d+)\+(-?\d+)\+(-?\d+)");
+                        Func<int, int> n = k => int.Parse(g.Groups[k].Value);
+                        Rectangle r = new Rectangle(n(3), n(4), n(1), n(2));
+                        if (!r.IntersectsWith(Screen.PrimaryScreen.Bounds) || !RunTool("xwininfo", "-id " + inner).Contains("IsViewable"))
+                            continue;
+                    }
                     order.Add(new IntPtr(Convert.ToInt64(inner, 16)));
                 }
             }

@@ -32,6 +32,10 @@ namespace SplInter.Tests
             Assert.True(order.IndexOf(spl) < order.IndexOf(trg));
             Assert.True(order.IndexOf(trg) < order.IndexOf(desktop));
             Assert.Equal(order.Count - 1, order.IndexOf(desktop));
+            // and no other window of the program, such as the main form, is shown over the screen
+            // (the delimiters, triggers and splicons are its LayeredWindows)
+            List<Control> shown = ProgramFixture.StackOrder(true).ConvertAll(h => m_program.Ui(() => Control.FromHandle(h)));
+            Assert.Empty(shown.FindAll(c => !(c is Desktop || c is LayeredWindow)));
         }
     }
 }
