@@ -16,5 +16,7 @@ if [ -z "${DISPLAY:-}" ]; then
 fi
 # The Windows desktop key that Utilities.SetWallpaper writes to; mono's registry lacks it.
 mkdir -p "$HOME/.mono/registry/CurrentUser/control panel/desktop"
+# The ApplicationData folder that Desktop.SaveConfiguration copies the wallpaper into; a Windows desktop always has it.
+mkdir -p "${XDG_CONFIG_HOME:-$HOME/.config}"
 export MONO_IOMAP=all
 exec mono "$exe" "$@"

@@ -11,6 +11,7 @@ export HOME="$(mktemp -d)"
 export TMPDIR="$HOME"
 export MONO_IOMAP=all
 mkdir -p "$HOME/.mono/registry/CurrentUser/control panel/desktop"
+mkdir -p "$HOME/.config"
 display=:$((90 + RANDOM % 9))
 Xvfb "$display" -screen 0 1280x1024x24 >/dev/null 2>&1 &
 xvfb=$!
