@@ -514,6 +514,7 @@ namespace SplInter
             {
                 theReadStream = File.Open(CfgPath, FileMode.Open);
                 BinaryFormatter binaryRead = new BinaryFormatter();
+                binaryRead.Binder = new ConfigurationBinder();
                 header = (ConfigurationHeader)binaryRead.Deserialize(theReadStream);
                 body = (ConfigurationBody)binaryRead.Deserialize(theReadStream);
                 body.RemoveTempFiles();
