@@ -176,8 +176,9 @@ namespace SplInter
                 header = new ConfigurationHeader(Path.GetFileName(CfgPath));
                 body = new ConfigurationBody();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -584,7 +585,9 @@ namespace SplInter
                 return;
             try
             {
-                Stream theWriteStream = System.IO.File.Open(CfgPath, FileMode.Create);
+                // The file is written only once all of it is serialized, so that a failure on the
+                // way leaves the last saved configuration as it was.
+                MemoryStream theWriteStream = new MemoryStream();
                 BinaryFormatter binaryWrite = new BinaryFormatter();
                 //on close, wallpaper must be restored
                 string curWpPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\wallpaper.bmp";
@@ -596,7 +599,7 @@ namespace SplInter
                     Utilities.SetWallpaper(curWpPath, Utilities.WallpaperPos.Streched);
                 binaryWrite.Serialize(theWriteStream, header);
                 binaryWrite.Serialize(theWriteStream, body);
-                theWriteStream.Close();
+                File.WriteAllBytes(CfgPath, theWriteStream.ToArray());
             }
             catch (Exception e)
             {

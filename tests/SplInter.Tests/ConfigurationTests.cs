@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using SplInter.Properties;
 using Xunit;
 
@@ -102,6 +103,34 @@ namespace SplInter.Tests
             Assert.False(File.Exists(firstCopy));
             Assert.True(File.Exists(picture));
             Assert.True(File.Exists(m_program.Ui(() => Desktop.CurrentWallpaperPath)));
+        }
+
+        [Fact]
+        public void ASaveThatFailsOnTheWallpaperKeepsTheLastSavedFile()
+        {
+            string picture = Path.Combine(m_program.Folder, "kept.png");
+            new Bitmap(8, 8).Save(picture, ImageFormat.Png);
+            m_program.NewConfiguration("kept.spl");
+            m_program.Ui(() =>
+            {
+                Desktop.AddIconPage("A");
+                Desktop.SetWallpaper(picture);
+                ProgramFixture.Call(Desktop, "saveToolStripMenuItem_Click", null, EventArgs.Empty);
+            });
+            byte[] saved = File.ReadAllBytes(Settings.Default.CONFIG_PATH);
+            // without the desktop's registry key Save fails at setting the wallpaper
+            Registry.CurrentUser.DeleteSubKeyTree(@"Control Panel\Desktop");
+            try
+            {
+                m_program.AddTrigger();
+                m_program.Post(() => ProgramFixture.Call(Desktop, "saveToolStripMenuItem_Click", null, EventArgs.Empty));
+                m_program.CloseMessageBox();
+                Assert.Equal(saved, File.ReadAllBytes(Settings.Default.CONFIG_PATH));
+            }
+            finally
+            {
+                Registry.CurrentUser.CreateSubKey(@"Control Panel\Desktop").Close();
+            }
         }
 
         [Fact]
