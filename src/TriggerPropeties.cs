@@ -38,8 +38,6 @@ namespace SplInter
             }
             m_trigger = parent;
             m_bmpModified = false;
-            m_speedModified = false;
-            m_transparencyModified = false;
 
             tboxPATH.Text = m_trigger.ShortcutPath;
             tboxTIP.Text = m_trigger.IconTip;
@@ -51,6 +49,9 @@ namespace SplInter
             // A still image (FramesCount 1) gets a disabled speed box.
             nmSpeed.Enabled = 1 < m_trigger.FramesCount;
             nmTransparency.Value = m_trigger.Transparency;
+            // Set after the two values above, whose change events would set them.
+            m_speedModified = false;
+            m_transparencyModified = false;
             // Prefixes the designer title with the icon's ID, e.g. ID 7 gives "ID:7; Trigger
             // Propeties".
             Text = string.Format("ID:{0}; {1}", parent.UniqueID, Text);
@@ -173,13 +174,16 @@ namespace SplInter
                     // Clamps to the box's Maximum of 24, so 30 embedded frames give 24 and 10 give
                     // 10.
                     nmSpeed.Value = apng.NumEmbeddedPNG > nmSpeed.Maximum ? nmSpeed.Maximum : apng.NumEmbeddedPNG;
-                    nmSpeed.Enabled = 0 == apng.NumEmbeddedPNG ? false : true;
+                    nmSpeed.Enabled = 1 < apng.NumEmbeddedPNG;
                     m_bmpModified = true;
                 }
                 catch (Exception ex)
                 {
-                    // Any load failure only shows its message, and m_bmpModified is left as it
-                    // was.
+                    // A load failure drops what was read, so that the preview and an apply keep the
+                    // icon's own image, and shows its message.
+                    m_apngFrames.Clear();
+                    m_bmpModified = false;
+                    SetDialogImage(m_trigger.FirstImage);
                     MessageBox.Show(ex.Message);
                 }
             }

@@ -60,7 +60,7 @@ namespace SplInter
             if (String.IsNullOrEmpty(str))
                 return str;
             str = str.Trim();
-            if ((str[0] == '"') && (str[str.Length - 1] == '"'))
+            if ((str.Length > 1) && (str[0] == '"') && (str[str.Length - 1] == '"'))
             {
                 str = str.Remove(str.Length - 1);
                 str = str.Remove(0, 1);

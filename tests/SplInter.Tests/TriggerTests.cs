@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -84,6 +86,50 @@ namespace SplInter.Tests
                 Assert.Empty(m_program.Desktop.currentPage.Popups);
                 Assert.True(window.IsDisposed);
                 Assert.True(spliconWindow.IsDisposed);
+            });
+        }
+
+        /// <summary>
+        /// Clicks the dialog's custom image button and opens the file in the file dialog.
+        /// </summary>
+        private void ChooseImage(TriggerPropeties dlg, string path)
+        {
+            FileDialog files = m_program.Ui(() => ProgramFixture.Field<FileDialog>(dlg, "customImageDialog"));
+            files.InitialDirectory = Path.GetDirectoryName(path);
+            Func<string, object> field = name => typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(files);
+            m_program.Post(() => ProgramFixture.Call(dlg, "btnCustomImage_Click", null, EventArgs.Empty));
+            Assert.True(m_program.WaitFor(() => ((Form)field("form")).Visible));
+            m_program.Ui(() =>
+            {
+                ((ComboBox)field("fileNameComboBox")).Text = path;
+                ((Button)field("openSaveButton")).PerformClick();
+            });
+            Assert.True(m_program.WaitFor(() => !((Form)field("form")).Visible));
+        }
+
+        [Fact]
+        public void TriggerPropertiesKeepTheIconsImageWhenAPictureFailsToLoadAndTakeABlankPath()
+        {
+            // named so that mono's file dialog lists no picture: its thumbnail thread fails when
+            // the dialog closes before the thumbnails are made
+            string folder = Directory.CreateDirectory(Path.Combine(m_program.Folder, "pictures")).FullName;
+            string good = Path.Combine(folder, "good.picture");
+            new Bitmap(30, 20).Save(good, ImageFormat.Png);
+            string bad = Path.Combine(folder, "bad.picture");
+            File.WriteAllText(bad, "not a picture");
+            Bitmap own = m_program.Ui(() => m_a.FirstImage);
+            TriggerPropeties dlg = m_program.Ui(() => new TriggerPropeties(m_a));
+
+            ChooseImage(dlg, good);
+            ChooseImage(dlg, bad);
+            m_program.CloseMessageBox();
+
+            m_program.Ui(() =>
+            {
+                ProgramFixture.Field<TextBox>(dlg, "tboxPATH").Text = "  ";
+                ProgramFixture.Call(dlg, "btnOK_Click", null, EventArgs.Empty);
+                Assert.Same(own, m_a.FirstImage);
+                Assert.Equal(string.Empty, m_a.ShortcutPath);
             });
         }
 
