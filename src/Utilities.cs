@@ -150,6 +150,8 @@ namespace SplInter
 
             while (rad < 0)
                 rad += 2 * Math.PI;
+            while (rad >= 2 * Math.PI)
+                rad -= 2 * Math.PI;
 
             double sideA;
             double sideB;
@@ -499,6 +501,7 @@ namespace SplInter
             }
 
             string[] ary = new string[nMax];
+            strIds = strIds.Trim();
             
             for (int nBlock = 0; nBlock < nMax; nBlock++)
             {
@@ -509,6 +512,8 @@ namespace SplInter
                 ary[nBlock] = strItem;
                 if (strIds.Length > (nPos + 1))
                     strIds = strIds.Substring(nPos + 1).Trim();
+                else
+                    strIds = string.Empty;
             }
             return ary;
         }
