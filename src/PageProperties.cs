@@ -95,6 +95,7 @@ namespace SplInter
         /// </summary>
         private void btnWallpaper_Click(object sender, EventArgs e)
         {
+            Image oldPreview = picBoxWallpaper.Image;
             if (openImgFileDialog.ShowDialog() == DialogResult.OK)
             {
                 filePath = openImgFileDialog.FileName;
@@ -108,6 +109,8 @@ namespace SplInter
                 filePath = "";
                 picBoxWallpaper.Image = null;
             }
+            if (null != oldPreview)
+                oldPreview.Dispose();
         }
 
         private System.ComponentModel.IContainer components = null;

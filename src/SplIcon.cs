@@ -222,6 +222,7 @@ namespace SplInter
 				Point pt = new System.Drawing.Point(m_left + (FirstImage.Width - m_tipWidth) / 2,
 											  m_top + FirstImage.Height);
                 e.Graphics.DrawString(strToPaint, Expose.CommentFont, br, App.Instance.MyDesktop.PointToClient(pt));
+                br.Dispose();
 			}
         }		
 
@@ -263,6 +264,7 @@ namespace SplInter
             if (this.Transparency != 0) {
                 Bitmap newbmp = Utilities.SetTransparancy(bmp, Transparency);
                 Utilities.SetBits(newbmp, m_myForm);
+                newbmp.Dispose();
             } 
             else
                  Utilities.SetBits(bmp, m_myForm);           
@@ -347,6 +349,7 @@ namespace SplInter
                 process.StartInfo.UseShellExecute = true;
                 process.StartInfo.RedirectStandardOutput = false;
                 process.Start();
+                process.Dispose();
             }
             if (true == RunScript) {
                 this.m_myForm.ProcessScript(this.Script);
@@ -370,6 +373,7 @@ namespace SplInter
                 process.StartInfo.UseShellExecute = true;
                 process.StartInfo.RedirectStandardOutput = false;
                 process.Start();
+                process.Dispose();
             }
         }
 

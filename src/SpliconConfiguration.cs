@@ -230,7 +230,11 @@ namespace SplInter
         {
             if (openImageFile.ShowDialog() == DialogResult.OK)
             {
+                Bitmap oldImage = m_spliconImage;
                 SetImage(new Bitmap(openImageFile.FileName));
+                // The pop-up's own image is kept, as the pop-up still shows it.
+                if (null != oldImage && (null == m_splicon || oldImage != m_splicon.Image(0)))
+                    oldImage.Dispose();
                 startPosition.Set(startPosition.x, startPosition.y, startPosition.width, startPosition.height, startPosition.angle, true);
                 endPosition.Set(endPosition.x, endPosition.y, m_spliconImage.Width, m_spliconImage.Height, endPosition.angle, true);
             }
@@ -408,7 +412,10 @@ namespace SplInter
             m_spliconImage = image;
             startPosition.SetImage(m_spliconImage);
             endPosition.SetImage(m_spliconImage);
+            Image oldPreview = imageDisplay.Image;
             imageDisplay.Image = Utilities.ResizeImageProportionally(m_spliconImage, imageDisplay.Width, imageDisplay.Height);
+            if (null != oldPreview)
+                oldPreview.Dispose();
         }
 
         /// <summary>

@@ -203,7 +203,10 @@ namespace SplInter
         {
             // The preview is scaled to fit the 110x110 box, while the label reports the image's
             // own size.
+            Image oldPreview = iconBmpPicBox.Image;
             iconBmpPicBox.Image = Utilities.ResizeImageProportionally(image, iconBmpPicBox.Width, iconBmpPicBox.Height);
+            if (null != oldPreview)
+                oldPreview.Dispose();
             lblDimensions.Text = string.Format("Dimensions {0} x {1}", image.Width, image.Height);
         }
     }
