@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using SplInter.Properties;
 using Xunit;
 
@@ -118,8 +117,10 @@ namespace SplInter.Tests
                 ProgramFixture.Call(Desktop, "saveToolStripMenuItem_Click", null, EventArgs.Empty);
             });
             byte[] saved = File.ReadAllBytes(Settings.Default.CONFIG_PATH);
-            // without the desktop's registry key Save fails at setting the wallpaper
-            Registry.CurrentUser.DeleteSubKeyTree(@"Control Panel\Desktop");
+            // with a file where the ApplicationData folder stands, the wallpaper's copy fails
+            string folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            Directory.Move(folder, folder + ".away");
+            File.WriteAllText(folder, string.Empty);
             try
             {
                 m_program.AddTrigger();
@@ -129,7 +130,8 @@ namespace SplInter.Tests
             }
             finally
             {
-                Registry.CurrentUser.CreateSubKey(@"Control Panel\Desktop").Close();
+                File.Delete(folder);
+                Directory.Move(folder + ".away", folder);
             }
         }
 
