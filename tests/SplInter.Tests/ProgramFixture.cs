@@ -58,8 +58,10 @@ namespace SplInter.Tests
                     throw new TimeoutException("The program did not start.");
                 Thread.Sleep(50);
             }
-            // mono runs invokes while it maps a window, so wait for the end of Desktop's Load
-            Assert.True(WaitFor(() => Desktop.Visible && Desktop.ConfBody != null), "the last configuration did not open");
+            // mono runs invokes while it maps a window, so wait for the end of Starter's Load, which
+            // sets m_desktop once Desktop's Load has opened the last configuration
+            FieldInfo started = typeof(Starter).GetField("m_desktop", BindingFlags.Static | BindingFlags.NonPublic);
+            Assert.True(WaitFor(() => started.GetValue(null) != null && Desktop.ConfBody != null), "the last configuration did not open");
             Ui(() =>
             {
                 foreach (IconPage pg in Desktop.Pages)
