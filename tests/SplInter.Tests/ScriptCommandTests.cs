@@ -79,7 +79,7 @@ namespace SplInter.Tests
 
             string program = m_program.Shortcut("system");
             Command("system", program);
-            Assert.True(m_program.WaitFor(() => File.Exists(program + ".ran")));
+            Assert.True(m_program.WaitFor(() => File.Exists(program + ".ran") && new FileInfo(program + ".ran").Length > 0));
             Assert.Equal(m_program.Folder, File.ReadAllText(program + ".ran").Trim());
 
             string path = Settings.Default.CONFIG_PATH;
