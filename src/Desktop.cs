@@ -90,14 +90,13 @@ namespace SplInter
                 Win32Types.WindowPos pos = (Win32Types.WindowPos)Marshal.PtrToStructure(m.LParam, typeof(Win32Types.WindowPos));
                 if (!allowPositionChange)
                 {
-                    pos.flags |= 4u;
-                    pos.flags |= 2u;
-                    pos.flags |= 512u;
-                    pos.flags |= 16u;
-                    pos.flags |= 2u;
+                    pos.flags |= (uint)Win32Types.SetWindowPosFlags.SWP_NOZORDER;
+                    pos.flags |= (uint)Win32Types.SetWindowPosFlags.SWP_NOMOVE;
+                    pos.flags |= (uint)Win32Types.SetWindowPosFlags.SWP_NOOWNERZORDER;
+                    pos.flags |= (uint)Win32Types.SetWindowPosFlags.SWP_NOACTIVATE;
                 }
                 Marshal.StructureToPtr(pos, m.LParam, true);
-                m.Result = (System.IntPtr)0;
+                m.Result = IntPtr.Zero;
             }
 
             base.WndProc(ref m);
