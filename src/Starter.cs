@@ -227,34 +227,21 @@ namespace SplInter
 
             if (2 == args.Length)
             {
-                MethodInvoker run = null;
-                MethodInvoker open = null;
-                MethodInvoker close = null;
-                MethodInvoker kill = null;
-                MethodInvoker hide = null;
-                MethodInvoker show = null;
-                MethodInvoker gotoPage = null;
-                MethodInvoker openCfg = null;
-
                 if (args[0] == "goto")
                 {
-                    if (gotoPage == null)
-                        gotoPage = new MethodInvoker(delegate()
-                        {
-                            m_desktop.ActivatePageByName(args[1]);
-                        });
-                    this.BeginInvoke(gotoPage);
+                    this.BeginInvoke(new MethodInvoker(delegate()
+                    {
+                        m_desktop.ActivatePageByName(args[1]);
+                    }));
                     return;
                 }
 
                 if (args[0] == "opencfg")
                 {
-                    if (openCfg == null)
-                        openCfg = new MethodInvoker(delegate()
-                        {
-                            m_desktop.OpenConfiguration(args[1]);
-                        });
-                    this.BeginInvoke(openCfg);
+                    this.BeginInvoke(new MethodInvoker(delegate()
+                    {
+                        m_desktop.OpenConfiguration(args[1]);
+                    }));
                     return;
                 }
 
@@ -264,63 +251,51 @@ namespace SplInter
                     {
                         if (args[0] == "run")
                         {
-                            if (run == null)
-                                run = new MethodInvoker(delegate()
-                                {
-                                    m_desktop.RunSplicon(numeric_arg);
-                                });
-                            this.BeginInvoke(run);
+                            this.BeginInvoke(new MethodInvoker(delegate()
+                            {
+                                m_desktop.RunSplicon(numeric_arg);
+                            }));
                             return;
                         }
                         if (args[0] == "open")
                         {
-                            if (open == null)
-                                open = new MethodInvoker(delegate()
-                                {
-                                    m_desktop.OpenSplicon(numeric_arg);
-                                });
-                            this.BeginInvoke(open);
+                            this.BeginInvoke(new MethodInvoker(delegate()
+                            {
+                                m_desktop.OpenSplicon(numeric_arg);
+                            }));
                             return;
                         }
                         if (args[0] == "close")
                         {
-                            if (close == null)
-                                close = new MethodInvoker(delegate()
-                                {
-                                    m_desktop.CloseSplicon(numeric_arg);
-                                });
-                            this.BeginInvoke(close);
+                            this.BeginInvoke(new MethodInvoker(delegate()
+                            {
+                                m_desktop.CloseSplicon(numeric_arg);
+                            }));
                             return;
                         }
                         if (args[0] == "kill")
                         {
-                            if (kill == null)
-                                kill = new MethodInvoker(delegate()
-                                {
-                                    m_desktop.KillSplicon(numeric_arg);
-                                });
-                            this.BeginInvoke(kill);
+                            this.BeginInvoke(new MethodInvoker(delegate()
+                            {
+                                m_desktop.KillSplicon(numeric_arg);
+                            }));
                             return;
                         }
 
                         if (args[0] == "hide")
                         {
-                            if (hide == null)
-                                hide = new MethodInvoker(delegate()
-                                {
-                                    m_desktop.HideTrigger(numeric_arg);
-                                });
-                            this.BeginInvoke(hide);
+                            this.BeginInvoke(new MethodInvoker(delegate()
+                            {
+                                m_desktop.HideTrigger(numeric_arg);
+                            }));
                             return;
                         }
                         if (args[0] == "show")
                         {
-                            if (show == null)
-                                show = new MethodInvoker(delegate()
-                                {
-                                    m_desktop.ShowTrigger(numeric_arg);
-                                });
-                            this.BeginInvoke(show);
+                            this.BeginInvoke(new MethodInvoker(delegate()
+                            {
+                                m_desktop.ShowTrigger(numeric_arg);
+                            }));
                             return;
                         }
                         if (args[0] == "delay")
@@ -336,25 +311,17 @@ namespace SplInter
             {
                 if (args[0] == "settrans")
                 {
-                    MethodInvoker setTrans = null;
+                    int trig_id = Utilities.getInteger(args[1]);
+                    int trans_val = Utilities.getInteger(args[2]);
+                    int time_val = Utilities.getInteger(args[3]);
+                    if (trig_id >= 0
+                        && trans_val >= 0
+                        && time_val >= 0)
                     {
-                        int trig_id = Utilities.getInteger(args[1]);
-                        int trans_val = Utilities.getInteger(args[2]);
-                        int time_val = Utilities.getInteger(args[3]);
-                        if (trig_id >= 0
-                            && trans_val >= 0
-                            && time_val >= 0)
+                        this.BeginInvoke(new MethodInvoker(delegate()
                         {
-                            if (setTrans == null)
-                            {
-                                setTrans =
-                                    new MethodInvoker(delegate()
-                                {
-                                    m_desktop.SetTrigTrans(trig_id, trans_val, time_val);
-                                });
-                            }
-                            this.BeginInvoke(setTrans);
-                        }
+                            m_desktop.SetTrigTrans(trig_id, trans_val, time_val);
+                        }));
                     }
                 }
             }
