@@ -114,12 +114,8 @@ namespace SplInter
         {
             this.ClientSize = new Size(1, 1);
             m_drawingArea = new Bitmap(ClientRectangle.Width, ClientRectangle.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-            Point loca;
-            Size size;
-            loca = Screen.FromControl(this).WorkingArea.Location;
-            this.Location = loca;
-            size = Screen.FromControl(this).WorkingArea.Size;
-            this.Size = size;
+            this.Location = Screen.FromControl(this).WorkingArea.Location;
+            this.Size = Screen.FromControl(this).WorkingArea.Size;
             this.MinimumSize = this.Size;
             this.MaximumSize = this.MinimumSize;
             OpenExisting();
@@ -307,7 +303,7 @@ namespace SplInter
             IconPage currPage = currentPage;
             while (body.m_iconPages.Count > 1)
             {
-                int where = ( (object)currPage == (object)body.m_iconPages[0]  ) ? 1 : 0;
+                int where = (currPage == body.m_iconPages[0]) ? 1 : 0;
                 deletePage(where);
             }
             body.CurrentPageNumber = 0;
@@ -602,8 +598,7 @@ namespace SplInter
             }
             catch (Exception e)
             {
-                string msg = e.Message;
-                MessageBox.Show(msg);
+                MessageBox.Show(e.Message);
             }
         }
 
@@ -693,14 +688,13 @@ namespace SplInter
             }
             set
             {
-                string s = value;
                 Graphics gr = Graphics.FromImage(m_drawingArea);
-                SizeF sz = gr.MeasureString(s, Expose.CommentFont);
+                SizeF sz = gr.MeasureString(value, Expose.CommentFont);
                 m_msgWidth = (int)sz.Width + 1;
                 m_msgHeight = (int)sz.Height + 1;
                 gr.Dispose();
                 gr = null;
-                m_message = s;
+                m_message = value;
             }
         }
 

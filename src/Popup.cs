@@ -122,8 +122,7 @@ namespace SplInter
         public Point TopLeft
         {
             get {
-                Point cntr = Center;
-                return new Point(cntr.X - imageSize.Width / 2, Center.Y - imageSize.Height / 2);
+                return new Point(Center.X - imageSize.Width / 2, Center.Y - imageSize.Height / 2);
             }
         }
         /// <summary>
@@ -149,12 +148,12 @@ namespace SplInter
         public void SetXRatio(float XRatio)
         {
             if (1.0f == XRatio) return;
-            imageCenter.X = (int)(((float)imageCenter.X) * XRatio);
+            imageCenter.X = (int)(imageCenter.X * XRatio);
         }
         public void SetYRatio(float YRatio)
         {
             if (1.0f == YRatio) return;
-            imageCenter.Y = (int)(((float)imageCenter.Y) * YRatio);
+            imageCenter.Y = (int)(imageCenter.Y * YRatio);
         }
         public void Dump(string header)
         {
@@ -542,9 +541,7 @@ namespace SplInter
                 if (angle < 0) angle += 360;
             }
 
-            Rectangle result = Utilities.CalculateRotatedRectangle(w, h, angle);
-
-            return result;
+            return Utilities.CalculateRotatedRectangle(w, h, angle);
         }
 
         /// <summary>
@@ -572,15 +569,10 @@ namespace SplInter
         /// </summary>
         private void updateAnimationRectangle(PopupPosition startPos, PopupPosition finalPos)
         {
-            int maxFrmWidth = 0;
-            int maxFrmHeight = 0;
-
             m_AnimationRect = Rectangle.Empty;
             for (int i = 0; i < startPos.Frames; i++)
             {
                 Rectangle frmRect = GetFrameRectangle(startPos, finalPos, i);
-                maxFrmWidth = Math.Max(maxFrmWidth, frmRect.Width);
-                maxFrmHeight = Math.Max(maxFrmHeight, frmRect.Height);
                 m_AnimationRect = (m_AnimationRect.IsEmpty) ? frmRect : Rectangle.Union(m_AnimationRect, frmRect);
             }
         }

@@ -93,9 +93,9 @@ namespace SplInter
             m_spliconPresent = (bool)info.GetValue("popup_present", typeof(bool));
             if (m_spliconPresent) {
                 if (4 > App.Instance.ConfigVersion) {
-                    List<bool> dummy = (List<bool>)info.GetValue("popup_active_flags", typeof(List<bool>));
-                    List<int> dummy_index = (List<int>)info.GetValue("popup_indexes", typeof(List<int>));
-                    m_nSpliconIndex = dummy_index[0];
+                    info.GetValue("popup_active_flags", typeof(List<bool>));
+                    List<int> popupIndexes = (List<int>)info.GetValue("popup_indexes", typeof(List<int>));
+                    m_nSpliconIndex = popupIndexes[0];
                 } else 
                     m_nSpliconIndex = (int)info.GetValue("popup_index", typeof(int));
             }
@@ -427,7 +427,6 @@ namespace SplInter
         {         
             if (null == m_myForm)
                 return;
-            IntPtr hwnd = App.Instance.TrgDelimiter.Handle;
             m_myForm.AllowZorderChange();
             Utilities.ShoveBehind(m_myForm,App.Instance.TrgDelimiter);
             m_myForm.DisallowZorderChange();

@@ -25,8 +25,7 @@ namespace SplInter
         {
             try
             {
-                uint int_ = Convert.ToUInt32(str);
-                return (int)int_;
+                return (int)Convert.ToUInt32(str);
             }
             catch
             {
@@ -94,8 +93,8 @@ namespace SplInter
                 for (int y = 0; y < result.Height; y++)
                 {
                     Color pixel = image.GetPixel(x, y);
-                    Color pixelTranslucence = Color.FromArgb((int)pixel.A * (100 - transparensy) / 100,
-                                                             (int)pixel.R, (int)pixel.G, (int)pixel.B);
+                    Color pixelTranslucence = Color.FromArgb(pixel.A * (100 - transparensy) / 100,
+                                                             pixel.R, pixel.G, pixel.B);
                     result.SetPixel(x, y, pixelTranslucence);
                 }
             }
@@ -144,9 +143,7 @@ namespace SplInter
             double oldWidth = image.Width;
             double oldHeight = image.Height;
 
-            double radAngle = angle * (Math.PI / 180);
-
-            double rad = radAngle;
+            double rad = angle * (Math.PI / 180);
 
             while (rad < 0)
                 rad += 2 * Math.PI;
@@ -200,9 +197,7 @@ namespace SplInter
         }
         public static System.Drawing.Rectangle CalculateRotatedRectangle(double oldWidth, double oldHeight, float angle)
         {
-            double radAngle = angle * (Math.PI / 180);
-
-            double rad = radAngle;
+            double rad = angle * (Math.PI / 180);
 
             while (rad < 0)
                 rad += 2 * Math.PI;
