@@ -349,8 +349,7 @@ namespace SplInter
             {
                 return;
             }
-            Rectangle rect;
-            rect = Utilities.CalculateRotatedRectangle(m_splicon.GetPosition(0).Width, m_splicon.GetPosition(0).Height, m_splicon.GetPosition(0).Angle);
+            Rectangle rect = Utilities.CalculateRotatedRectangle(m_splicon.GetPosition(0).Width, m_splicon.GetPosition(0).Height, m_splicon.GetPosition(0).Angle);
             startPosition.Set(
                 m_splicon.GetPosition(0).Center.X - rect.Width / 2,
                 m_splicon.GetPosition(0).Center.Y - rect.Height / 2,
