@@ -39,7 +39,7 @@ namespace SplInter
         private bool m_bRunShortcutFromScript;                  /// action flag - shortcuts started from script
         private bool m_bRunSplicon;                             /// action flag - popup, triggered via mouse
         private bool m_bRunSpliconFromScript;                   /// action flag - popup, triggered from script
-        private string m_script = string.Empty;                 /// action - java script to run
+        private string m_script = string.Empty;                 /// action - script commands to run
         private bool m_bMovable = true;                         /// Not in use; intended to anchor objects
         private bool m_bVisible = true;                         /// Visibility on desktop on idle
         public SplIcon(int x, int y, int width, int height, Bitmap bmp, Graphics g)
